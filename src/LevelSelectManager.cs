@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms.Impl;
 
 public class LevelSelectManager : MonoBehaviour
 {
@@ -126,6 +125,7 @@ public class LevelSelectManager : MonoBehaviour
 
 	public void saveImageClicked ()
 	{
+		System.IO.File.WriteAllBytes (System.IO.Path.Combine (Application.persistentDataPath, "level" + (currentLevel + 1) + ".png"), textures [currentLevel].EncodeToPNG ());
 	}
 
 	public void PlayClicked ()

@@ -64,7 +64,7 @@ public class MainMenuManager : MonoBehaviour
 
 	public void Update ()
 	{
-		if (GameObject.Find ("RemoveAds").activeInHierarchy) {
+		if (GameObject.Find ("RemoveAds") != null) {
 			if (PlayerPrefs.HasKey ("removeads") && PlayerPrefs.GetInt ("removeads") == 1) {
 				GameObject.Find ("RemoveAds").SetActive (false);
 			}
