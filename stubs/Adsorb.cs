@@ -24,13 +24,25 @@ public static class AdsorbAds
 			failed (ad);
 	}
 
-	public static void EnableLocalNotification (string message) { say ("local notification: " + message); }
+	public static void EnableLocalNotification (string message)
+	{
+		say ("local notification: " + message);
+	}
 
-	public static void EnterGameScreen (string screen, bool showAds) { say ("enter screen " + screen); }
+	public static void EnterGameScreen (string screen, bool showAds)
+	{
+		say ("enter screen " + screen);
+	}
 
-	public static void LeaveGameScreen () { say ("leave screen"); }
+	public static void LeaveGameScreen ()
+	{
+		say ("leave screen");
+	}
 
-	public static string GetMarket () { return market; }
+	public static string GetMarket ()
+	{
+		return market;
+	}
 
 	public static void SuspendAdsForHours (int hours)
 	{
@@ -38,15 +50,33 @@ public static class AdsorbAds
 		say ("ads suspended for " + (hours < 0 ? "good" : hours + " hours"));
 	}
 
-	public static void ShowInterstitialAd () { show ("interstitial", null); }
+	public static void ShowInterstitialAd ()
+	{
+		show ("interstitial", null);
+	}
 
-	public static void ShowNeutralAd () { show ("neutral", AdsorbEvents.adsorbOnNeutralRewardedAdFailed); }
+	public static void ShowNeutralAd ()
+	{
+		show ("neutral", AdsorbEvents.adsorbOnNeutralRewardedAdFailed);
+	}
 
-	public static void ShowSuccessAd () { show ("success", AdsorbEvents.adsorbOnSuccessRewardedAdFailed); }
+	public static void ShowSuccessAd ()
+	{
+		show ("success", AdsorbEvents.adsorbOnSuccessRewardedAdFailed);
+	}
 
-	public static void ReportAchievement (string achievement) { say ("achievement " + achievement); }
+	public static void ReportAchievement (string achievement)
+	{
+		say ("achievement " + achievement);
+	}
 
-	public static void ShowNewsletter () { say ("newsletter"); }
+	public static void ShowNewsletter ()
+	{
+		say ("newsletter");
+	}
 
-	public static void ShowMoreGames () { say ("more games"); }
+	public static void ShowMoreGames ()
+	{
+		say ("more games");
+	}
 }

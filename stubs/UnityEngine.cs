@@ -28,11 +28,20 @@ namespace UnityEngine
 
 		public static readonly Vector3 zero = new Vector3 (0, 0), one = new Vector3 (1, 1, 1);
 
-		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator + (Vector3 a, Vector3 b)
+		{
+			return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
+		}
 
-		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator - (Vector3 a, Vector3 b)
+		{
+			return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);
+		}
 
-		public static Vector3 operator * (Vector3 a, float f) { return new Vector3 (a.x * f, a.y * f, a.z * f); }
+		public static Vector3 operator * (Vector3 a, float f)
+		{
+			return new Vector3 (a.x * f, a.y * f, a.z * f);
+		}
 	}
 
 	public struct Rect
