@@ -117,7 +117,7 @@ public static class Program
 		} else {
 			object[] arguments = words.Length > 1 ? new object[] { number } : new object[0];
 			foreach (MonoBehaviour script in GameObject.all.Where (o => o.activeInHierarchy).Select (o => o.GetComponent<MonoBehaviour> ())) {
-				MethodInfo method = script?.GetType ().GetMethod (words [0]);
+				MethodInfo method = script?.GetType ().GetMethod (words [0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 				if (method != null && method.GetParameters ().Length == arguments.Length) {
 					method.Invoke (script, arguments);
 					return;
