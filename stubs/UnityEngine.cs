@@ -237,17 +237,18 @@ namespace UnityEngine
 	{
 		static string file { get { return Path.Combine (Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
+		static Dictionary<string, string> prefs;
+
 		static Dictionary<string, string> load ()
 		{
-			if (!File.Exists (file))
-				return new Dictionary<string, string> ();
-			return File.ReadAllLines (file).Select (l => l.Split ('=', 2)).ToDictionary (p => p [0], p => p [1]);
+			if (prefs == null)
+				prefs = File.Exists (file) ? File.ReadAllLines (file).Select (l => l.Split ('=', 2)).ToDictionary (p => p [0], p => p [1]) : new Dictionary<string, string> ();
+			return prefs;
 		}
 
 		static void set (string key, string value)
 		{
-			Dictionary<string, string> prefs = load ();
-			prefs [key] = value;
+			load () [key] = value;
 			File.WriteAllLines (file, prefs.Select (p => p.Key + "=" + p.Value));
 		}
 
@@ -278,6 +279,7 @@ namespace UnityEngine
 
 		public static void DeleteAll ()
 		{
+			prefs = null;
 			File.Delete (file);
 		}
 	}
