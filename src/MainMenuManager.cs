@@ -57,7 +57,7 @@ public class MainMenuManager : MonoBehaviour
 		} else {
 			GameObject.Find ("SoundText").GetComponent<Text> ().text = "Sound Off";
 		}
-		if (PlayerPrefs.HasKey ("removeads") && PlayerPrefs.GetInt ("removeads") == 1) {
+		if (PlayerPrefs.HasKey ("removeads") && PlayerPrefs.GetInt ("removeads") == 1 && GameObject.Find ("RemoveAds") != null) {
 			GameObject.Find ("RemoveAds").SetActive (false);
 		}
 	}

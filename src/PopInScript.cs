@@ -73,7 +73,7 @@ public class PopInScript : MonoBehaviour
 			} else {
 				var analyticsResult = "level" + SSLevelManager.instance.actualStoryLevel.ToString () + "StoryFailed";
 				var parameters = new Dictionary<string, object> () {
-					{ "level", SSGameManager.instance.getStoryLevel () },
+					{ "level", SSLevelManager.instance.actualStoryLevel },
 					{ "totalCoins", SSGameManager.instance.coins }
 				};
 				Analytics.CustomEvent (analyticsResult, parameters);
