@@ -41,10 +41,10 @@ public class PopInScript : MonoBehaviour
 
 			GameObject.Find ("Particle").GetComponent<ParticleSystem> ().Play ();
 			GameObject.Find ("RoundedMask 1").transform.localScale = Vector3.zero;
-			LeanTween.scale (GameObject.Find ("EndLevelTitle"), new Vector3 (1, 1, 1), 0.8f).setDelay (2).setEase (LeanTweenType.easeInOutSine);
-			LeanTween.scale (GameObject.Find ("Text1"), new Vector3 (1, 1, 1), 0.8f).setDelay (2.5f).setEase (LeanTweenType.easeInOutSine);						
-			LeanTween.scale (GameObject.Find ("Text2"), new Vector3 (1, 1, 1), 0.8f).setDelay (3).setEase (LeanTweenType.easeInOutSine);
-			LeanTween.scale (GameObject.Find ("RoundedMask 1"), new Vector3 (1, 1, 1), 0.8f).setDelay (3.5f).setEase (LeanTweenType.easeInOutSine);
+			LeanTween.scale (GameObject.Find ("EndLevelTitle"), Vector3.one, 0.8f).setDelay (2).setEase (LeanTweenType.easeInOutSine);
+			LeanTween.scale (GameObject.Find ("Text1"), Vector3.one, 0.8f).setDelay (2.5f).setEase (LeanTweenType.easeInOutSine);						
+			LeanTween.scale (GameObject.Find ("Text2"), Vector3.one, 0.8f).setDelay (3).setEase (LeanTweenType.easeInOutSine);
+			LeanTween.scale (GameObject.Find ("RoundedMask 1"), Vector3.one, 0.8f).setDelay (3.5f).setEase (LeanTweenType.easeInOutSine);
 		} else {
 			if (playerWon) {
 				var analyticsResult = "level" + SSLevelManager.instance.actualStoryLevel.ToString () + "StoryWon";
@@ -66,8 +66,8 @@ public class PopInScript : MonoBehaviour
 				GameObject.Find ("EndLevelTitle").GetComponent<Text> ().text = "Level Complete";
 				GameObject.Find ("Text1").GetComponent<Text> ().text = "CoinsEarned: " + JMFUtils.gm.score.ToString ();
 				SSLevelManager.instance.levelScore = System.Convert.ToInt32 (JMFUtils.gm.score);
-				LeanTween.scale (GameObject.Find ("EndLevelTitle"), new Vector3 (1, 1, 1), 0.8f).setEase (LeanTweenType.easeInOutSine);
-				LeanTween.scale (GameObject.Find ("Text1"), new Vector3 (1, 1, 1), 0.8f).setDelay (0.8f).setEase (LeanTweenType.easeInOutSine);
+				LeanTween.scale (GameObject.Find ("EndLevelTitle"), Vector3.one, 0.8f).setEase (LeanTweenType.easeInOutSine);
+				LeanTween.scale (GameObject.Find ("Text1"), Vector3.one, 0.8f).setDelay (0.8f).setEase (LeanTweenType.easeInOutSine);
 
 				LeanTween.value (gameObject, onTweenValue, 1, 0, 2);
 			} else {
@@ -79,7 +79,7 @@ public class PopInScript : MonoBehaviour
 				Analytics.CustomEvent (analyticsResult, parameters);
 				GameObject.Find ("TopHUD").SetActive (false);
 				GameObject.Find ("EndLevelTitle").GetComponent<Text> ().text = "Level Failed";
-				LeanTween.scale (GameObject.Find ("EndLevelTitle"), new Vector3 (1, 1, 1), 0.8f).setEase (LeanTweenType.easeInOutSine);
+				LeanTween.scale (GameObject.Find ("EndLevelTitle"), Vector3.one, 0.8f).setEase (LeanTweenType.easeInOutSine);
 			}
 		}
 	}
