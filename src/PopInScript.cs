@@ -22,13 +22,13 @@ public class PopInScript : MonoBehaviour
 	public void init ()
 	{
 		if (!SSLevelManager.instance.isStoryLevel) {
-			var analyticsResult = "levelRelaxedFinished";
+			var eventName = "levelRelaxedFinished";
 			var parameters = new Dictionary<string, object> () {
 				{ "level", SSLevelManager.instance.currentLevel },
 				{ "coinsEarned", System.Convert.ToInt32 (JMFUtils.gm.score) },
 				{ "totalCoins", SSGameManager.instance.coins }
 			};
-			Analytics.CustomEvent (analyticsResult, parameters);
+			Analytics.CustomEvent (eventName, parameters);
 
 			SSGameManager.instance.coins += System.Convert.ToInt32 (JMFUtils.gm.score);
 			if (SSGameManager.instance.getLevelScore (SSLevelManager.instance.currentLevel) < JMFUtils.gm.score) {
@@ -47,14 +47,14 @@ public class PopInScript : MonoBehaviour
 			LeanTween.scale (GameObject.Find ("RoundedMask 1"), Vector3.one, 0.8f).setDelay (3.5f).setEase (LeanTweenType.easeInOutSine);
 		} else {
 			if (playerWon) {
-				var analyticsResult = "level" + SSLevelManager.instance.actualStoryLevel.ToString () + "StoryWon";
+				var eventName = "level" + SSLevelManager.instance.actualStoryLevel.ToString () + "StoryWon";
 				var parameters = new Dictionary<string, object> () {
 					{ "level", SSLevelManager.instance.actualStoryLevel },
 					{ "coinsEarned", System.Convert.ToInt32 (JMFUtils.gm.score) },
 					{ "totalCoins", SSGameManager.instance.coins },
 					{ "timeTaken", JMFUtils.wc.timeKeeper }
 				};
-				Analytics.CustomEvent (analyticsResult, parameters);
+				Analytics.CustomEvent (eventName, parameters);
 
 				if (SSLevelManager.instance.actualStoryLevel == SSGameManager.instance.getStoryLevel ()) {
 					SSGameManager.instance.setStoryLevel (SSGameManager.instance.getStoryLevel () + 1);
@@ -71,12 +71,12 @@ public class PopInScript : MonoBehaviour
 
 				LeanTween.value (gameObject, onTweenValue, 1, 0, 2);
 			} else {
-				var analyticsResult = "level" + SSLevelManager.instance.actualStoryLevel.ToString () + "StoryFailed";
+				var eventName = "level" + SSLevelManager.instance.actualStoryLevel.ToString () + "StoryFailed";
 				var parameters = new Dictionary<string, object> () {
 					{ "level", SSLevelManager.instance.actualStoryLevel },
 					{ "totalCoins", SSGameManager.instance.coins }
 				};
-				Analytics.CustomEvent (analyticsResult, parameters);
+				Analytics.CustomEvent (eventName, parameters);
 				GameObject.Find ("TopHUD").SetActive (false);
 				GameObject.Find ("EndLevelTitle").GetComponent<Text> ().text = "Level Failed";
 				LeanTween.scale (GameObject.Find ("EndLevelTitle"), Vector3.one, 0.8f).setEase (LeanTweenType.easeInOutSine);
