@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class MusicController : MonoBehaviour
 {
-	// Use this for initialization
-	static bool instance = false;
+	static bool instanceExists = false;
 
+	// Use this for initialization
 	void Start ()
 	{
-		if (instance)
+		if (instanceExists)
 			DestroyImmediate (gameObject);
 		else {
 			DontDestroyOnLoad (gameObject);
-			instance = true;
+			instanceExists = true;
 			SSSoundManager.instance.setMusicSource (transform.GetComponent<AudioSource> ());
 		}
 	}
