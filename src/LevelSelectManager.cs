@@ -44,7 +44,7 @@ public class LevelSelectManager : MonoBehaviour
 		}
 		if (mouseSwiping) {
 			for (int i = 0; i < panels.Length; ++i) {
-				panels [i].transform.localPosition = new Vector3 (levelPanelOffset * i - (currentLevel) * levelPanelOffset - (lastMousePos - Input.mousePosition).x, 135);
+				panels [i].transform.localPosition = new Vector3 (levelPanelOffset * i - currentLevel * levelPanelOffset - (lastMousePos - Input.mousePosition).x, 135);
 			}
 		}
 
@@ -77,7 +77,7 @@ public class LevelSelectManager : MonoBehaviour
 		levelLabel.GetComponent<Text> ().text = "Level " + (levelNumber + 1).ToString ();
 		for (int i = 0; i < panels.Length; ++i) {
 			LeanTween.cancel (panels [i]);
-			LeanTween.moveLocal (panels [i], new Vector3 (-(levelNumber) * levelPanelOffset + levelPanelOffset * i, 135), 0.3f);
+			LeanTween.moveLocal (panels [i], new Vector3 (-levelNumber * levelPanelOffset + levelPanelOffset * i, 135), 0.3f);
 		}
 		
 		SetAverageColour (panels [levelNumber].transform.GetChild (1).FindChild ("PanelBackground").GetComponent<Image> ().sprite);
@@ -90,7 +90,7 @@ public class LevelSelectManager : MonoBehaviour
 			} 
 			playButtonLabel.GetComponent<Text> ().text = "Play";
 		} else {
-			int cost = ((currentLevel - 1) * coinCostIncrease + startCoinCost);
+			int cost = (currentLevel - 1) * coinCostIncrease + startCoinCost;
 			levelStatusLabel.GetComponent<Text> ().text = "Unlock for\n" + string.Format ("{0:n0}", cost) + " coins";
 			if (cost > SSGameManager.instance.coins) {
 				playButtonLabel.GetComponent<Text> ().text = "Get Coins";
@@ -103,7 +103,7 @@ public class LevelSelectManager : MonoBehaviour
 	public void SetUpLevels ()
 	{
 		for (int i = 0; i < panels.Length; ++i) {
-			panels [i].transform.localPosition = new Vector3 (levelPanelOffset * i - (levelPanelOffset), 135);
+			panels [i].transform.localPosition = new Vector3 (levelPanelOffset * i - levelPanelOffset, 135);
 			if (SSGameManager.instance.getLevelUnlocked (i)) {
 				panels [i].transform.GetChild (2).gameObject.SetActive (false);
 			} else {
@@ -133,7 +133,7 @@ public class LevelSelectManager : MonoBehaviour
 		if (SSGameManager.instance.getLevelUnlocked (currentLevel)) {                                
 			SSLevelManager.instance.loadLevel (currentLevel);                  
 		} else {
-			int cost = ((currentLevel - 1) * coinCostIncrease + startCoinCost);
+			int cost = (currentLevel - 1) * coinCostIncrease + startCoinCost;
 			if (cost > SSGameManager.instance.coins) {
 				if (SSAdsManager.instance.neutralReady) {
 					AdsorbAds.ShowNeutralAd ();
