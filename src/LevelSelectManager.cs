@@ -113,9 +113,9 @@ public class LevelSelectManager : MonoBehaviour
 		MoveToLevel (SSGameManager.instance.getMaxLevel ());
 	}
 
-	public void SetAverageColour (Sprite texture)
+	public void SetAverageColour (Sprite sprite)
 	{
-		background.GetComponent<Image> ().sprite = texture;	       
+		background.GetComponent<Image> ().sprite = sprite;	       
 	}
 
 	public void MenuClicked ()
